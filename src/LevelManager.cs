@@ -211,6 +211,7 @@ public class LevelManager : MonoBehaviour
 
     public void RestartCurrentLevel()
     {
+        Time.timeScale = 1f;
         // LoadScene completes on a later frame, so particles found here are still from the old
         // scene. They are destroyed because they may be carried over from a persistent parent.
         SceneManager.LoadScene(currentLevel.buildIndex);
@@ -223,6 +224,7 @@ public class LevelManager : MonoBehaviour
 
     public void LoadNextLevel()
     {
+        Time.timeScale = 1f;
         SceneManager.LoadScene(currentLevel.buildIndex + 1);
         GameObject[] particles = GameObject.FindGameObjectsWithTag("Particles");
         foreach(GameObject particle in particles)
@@ -235,8 +237,7 @@ public class LevelManager : MonoBehaviour
     {
         Time.timeScale = 1f;
         SceneManager.LoadScene(startingLevel);
-        // Runs before the menu scene has loaded, so the sliders shown are this manager's own, and
-        // FindObjectOfType still sees the old scene's player.
+        // Runs before the menu scene has loaded, so the sliders shown are this manager's own.
         UpdateOptionStatus();
         BGMPlayer = FindObjectOfType<BGMusicPlayer>();
         GameObject[] particles = GameObject.FindGameObjectsWithTag("Particles");
@@ -275,6 +276,10 @@ public class LevelManager : MonoBehaviour
 
     public void AdjustMusicSlider()
     {
+        // The player is looked up at each change: back in the menu it is the new scene's, which
+        // must read this manager's slider.
+        BGMPlayer = FindObjectOfType<BGMusicPlayer>();
+        BGMPlayer.BGMVolumeSlider = MusicSlider;
         BGMPlayer.AdjustVolume();
     }
     public void AdjustSFXSlider()

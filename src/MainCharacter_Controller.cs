@@ -594,13 +594,12 @@ public class MainCharacter_Controller : MonoBehaviour
     }
 
     /// <summary>
-    /// Chooses the axis with the larger swipe component. For example, (30, -12) gives right. A
-    /// swipe exactly diagonal, or exactly on one axis, matches no branch and leaves MovingDir
-    /// unchanged.
+    /// Chooses the axis with the larger swipe component. For example, (30, -12) gives right and
+    /// (-200, 0) gives left; an exact diagonal goes up or down.
     /// </summary>
     void SwitchDir(Vector3 MovingDiff)
     {
-        if (MovingDiff.x > 0 && MovingDiff.y > 0)
+        if (MovingDiff.x >= 0 && MovingDiff.y >= 0)
         {
             if (MovingDiff.x > MovingDiff.y)
             {
@@ -611,7 +610,7 @@ public class MainCharacter_Controller : MonoBehaviour
                 MovingDir = Vector3.up;
             }
         }
-        if (MovingDiff.x > 0 && MovingDiff.y < 0)
+        if (MovingDiff.x >= 0 && MovingDiff.y < 0)
         {
             if (MovingDiff.x > Mathf.Abs(MovingDiff.y))
             {
@@ -622,7 +621,7 @@ public class MainCharacter_Controller : MonoBehaviour
                 MovingDir = Vector3.down;
             }
         }
-        if (MovingDiff.x < 0 && MovingDiff.y > 0)
+        if (MovingDiff.x < 0 && MovingDiff.y >= 0)
         {
             if (Mathf.Abs(MovingDiff.x) > MovingDiff.y)
             {

@@ -258,8 +258,10 @@ public class Stage_Controller : MonoBehaviour
         for(int i = 0; i < Lawns.childCount; i++)
         {
                 // Lawn objects are reactivated, not re-created, so StageSize from generation stays
-                // valid after a restart.
+                // valid after a restart; they are made mowable again.
                 Lawns.GetChild(i).gameObject.SetActive(true);
+                Lawns.GetChild(i).gameObject.GetComponent<BoxCollider2D>().enabled = true;
+                Lawns.GetChild(i).gameObject.GetComponent<Lawn_Controller>().IsMowed = false;
         }
     }
 
