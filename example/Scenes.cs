@@ -229,6 +229,8 @@ public static class Scenes
         GameObject cameraObject = MakeCamera(map[0].Length / 2f, map.Length / 2f);
         ScrollingCamera scroll = cameraObject.AddComponent<ScrollingCamera>();
         scroll.WillFollow = map[0].Length > 13;
+        // A serialized list is never null in a scene.
+        scroll.turningPointList = new List<Vector3>();
         GameObject swipeHint = Make("Swipe To Start", cameraObject, -0.7f, -3);
         swipeHint.AddComponent<SpriteRenderer>();
         swipeHint.AddComponent<UIController_SwipetoStart>();
