@@ -111,6 +111,8 @@ public static class Scenes
         Lawn_Controller lawnController = lawn.AddComponent<Lawn_Controller>();
         lawnController.OnSymbol = Make("On Symbol", lawn);
         lawnController.OffSymbol = Make("Off Symbol", lawn);
+        lawnController.OnSymbol.SetActive(false);
+        lawnController.OffSymbol.SetActive(false);
         GameObject border = Make("Border", prefabs, 0, 0, "Obstacle");
         border.AddComponent<BoxCollider2D>();
         GameObject rock = Make("Rock", prefabs, 0, 0, "Obstacle");
