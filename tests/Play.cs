@@ -6,12 +6,17 @@ using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
-public abstract class Play
+public abstract class Play : IDisposable
 {
     protected Play()
     {
         Scenes.Register();
         Application.persistentDataPath = Directory.CreateTempSubdirectory().FullName;
+    }
+
+    public void Dispose()
+    {
+        Directory.Delete(Application.persistentDataPath, true);
     }
 
     protected static void Open(int scene)
