@@ -11,7 +11,7 @@ namespace UnityEngine
         // Active objects only, in creation order.
         public static T FindObjectOfType<T>() where T : Object
         {
-            foreach (GameObject go in Engine.Objects.ToArray())
+            foreach (GameObject go in Engine.Objects)
             {
                 T found = go.activeInHierarchy ? go.GetComponent<T>() : null;
                 if (found != null)
@@ -61,7 +61,9 @@ namespace UnityEngine
         public GameObject(string name)
         {
             this.name = name;
-            transform = AddComponent<Transform>();
+            transform = new Transform();
+            transform.gameObject = this;
+            components.Add(transform);
             Engine.Objects.Add(this);
         }
 
