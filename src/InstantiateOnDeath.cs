@@ -5,12 +5,15 @@ public class InstantiateOnDeath : MonoBehaviour
     public GameObject prefab;
 
     /// <summary>
-    /// OnDisable also runs when the scene unloads or the object is destroyed, so the prefab spawns
-    /// then too, not only on gameplay deactivation.
+    /// OnDisable also runs when the scene unloads; nothing is spawned then, only on gameplay
+    /// deactivation.
     /// </summary>
     private void OnDisable()
     {
-        InstantiateThePrefab();
+        if (gameObject.scene.isLoaded)
+        {
+            InstantiateThePrefab();
+        }
     }
 
     // Start is called before the first frame update

@@ -81,7 +81,7 @@ public class LevelManager : MonoBehaviour
     {
 
         // Replaced straight after by LoadStars, so LevelNum only sizes the array when no saved
-        // data overwrites it. A missing save file makes ReadAllText throw.
+        // data overwrites it, as on a first launch.
         levelRanking = new int[LevelNum];
 
 
@@ -335,6 +335,11 @@ public class LevelManager : MonoBehaviour
 
     void LoadStars()
     {
+        // A first launch has no save file yet and keeps the zeroed ranking.
+        if (!File.Exists(Application.persistentDataPath + "/starinfo.save"))
+        {
+            return;
+        }
         string json = File.ReadAllText(Application.persistentDataPath + "/starinfo.save");
         StarSaving data = JsonUtility.FromJson<StarSaving>(json);
         // The saved array length replaces LevelNum. A save from a build with fewer levels leaves

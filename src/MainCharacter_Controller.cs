@@ -125,6 +125,8 @@ public class MainCharacter_Controller : MonoBehaviour
 
         //reset
         MovingDir = Vector3.right;
+        // The start flags turn it the way the arrow faces, for a start by key.
+        lydiaAnimateStart();
 
         // Win fires when CurLawn reaches 0, so StageSize must equal the number of lawn tiles that
         // can be mowed. If it is larger, the level never finishes.
@@ -323,6 +325,7 @@ public class MainCharacter_Controller : MonoBehaviour
     {
         if (startLeft)
         {
+            MovingDir = Vector3.left;
             UpArrow.SetActive(false);
             DownArrow.SetActive(false);
             LeftArrow.SetActive(true);
@@ -334,6 +337,7 @@ public class MainCharacter_Controller : MonoBehaviour
         }
         if (startRight)
         {
+            MovingDir = Vector3.right;
             UpArrow.SetActive(false);
             DownArrow.SetActive(false);
             LeftArrow.SetActive(false);
@@ -345,6 +349,7 @@ public class MainCharacter_Controller : MonoBehaviour
         }
         if (startUp)
         {
+            MovingDir = Vector3.up;
             UpArrow.SetActive(true);
             DownArrow.SetActive(false);
             LeftArrow.SetActive(false);
@@ -356,6 +361,7 @@ public class MainCharacter_Controller : MonoBehaviour
         }
         if (startDown)
         {
+            MovingDir = Vector3.down;
             UpArrow.SetActive(false);
             DownArrow.SetActive(true);
             LeftArrow.SetActive(false);

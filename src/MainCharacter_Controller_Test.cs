@@ -116,6 +116,11 @@ public class MainCharacter_Controller_Test : MonoBehaviour
 
     public void StartMoving()
     {
+        // A round that has ended starts again only through Restart, which hides the panels.
+        if (WinPanel.activeSelf || LosePanel.activeSelf)
+        {
+            return;
+        }
         IsStarted = true;
         IsMoving = true;
         // Every start, including Q, resets the direction to right and syncs the arrows.
@@ -252,7 +257,8 @@ public class MainCharacter_Controller_Test : MonoBehaviour
     void LeaveDizzy()
     {
         IsDizzy = false;
-        IsMoving = true;
+        // Moves on only while the round runs; after a loss the mower stays still.
+        IsMoving = IsStarted;
         StarPanel.SetActive(false);
     }
 
@@ -316,11 +322,12 @@ public class MainCharacter_Controller_Test : MonoBehaviour
     {
         LosePanel.SetActive(false);
         WinPanel.SetActive(false);
-        // Restart moves the mower back to the start cell and restores time, items and every lawn
-        // tile in the stage bounds, without reloading the scene.
+        // Restart moves the mower back to the start cell, ends a stun and restores time, items and
+        // every lawn tile in the stage bounds, without reloading the scene.
         CurTileCenter = StartTilePos + new Vector3(.5f, .5f, 0);
 
         SetTileCenter();
+        LeaveDizzy();
         CurTime = MaxTime;
         TimeSlider.value = 1;
 
@@ -406,7 +413,7 @@ public class MainCharacter_Controller_Test : MonoBehaviour
 
     void SwitchDir(Vector3 MovingDiff)
     {
-        if (MovingDiff.x > 0 && MovingDiff.y > 0)
+        if (MovingDiff.x >= 0 && MovingDiff.y >= 0)
         {
             if (MovingDiff.x > MovingDiff.y)
             {
@@ -418,7 +425,7 @@ public class MainCharacter_Controller_Test : MonoBehaviour
             }
             return;
         }
-        if (MovingDiff.x > 0 && MovingDiff.y < 0)
+        if (MovingDiff.x >= 0 && MovingDiff.y < 0)
         {
             if (MovingDiff.x > Mathf.Abs(MovingDiff.y))
             {
@@ -430,7 +437,7 @@ public class MainCharacter_Controller_Test : MonoBehaviour
             }
             return;
         }
-        if (MovingDiff.x < 0 && MovingDiff.y > 0)
+        if (MovingDiff.x < 0 && MovingDiff.y >= 0)
         {
             if (Mathf.Abs(MovingDiff.x) > MovingDiff.y)
             {
@@ -454,8 +461,7 @@ public class MainCharacter_Controller_Test : MonoBehaviour
             }
             return;
         }
-        // Only exactly diagonal swipes, or swipes lying on an axis, reach here. They stop the
-        // mower until the next input.
+        // Every swipe matches a branch above, so this is not reached.
         MovingDir = Vector3.zero;
         
     }

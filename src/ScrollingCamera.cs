@@ -349,8 +349,12 @@ public class ScrollingCamera : MonoBehaviour
 
     public void Shake()
     {
-        // Set the original position and rotation before shaking
-        OriginalPos = transform.position;
+        // Set the original position and rotation before shaking; a shake already running keeps
+        // the one it started from
+        if (!Shaking)
+        {
+            OriginalPos = transform.position;
+        }
         // Stored but never restored; only the position is reset.
         OriginalRot = transform.rotation;
 

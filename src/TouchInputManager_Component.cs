@@ -79,7 +79,8 @@ public class TouchInputManager_Component : MonoBehaviour
                     OldDragDistance = CurDragDistance;
 
                     Vector3 DirCalculate = StopSwipePoint - StartSwipePoint;
-                    // The axis is locked once per swipe and only cleared when the touch ends.
+                    // The axis is locked once per swipe and only cleared when the touch ends or is
+                    // cancelled.
                     if (CurSwipingDir == Vector3.zero)
                     {
                         // Deadzone in screen pixels: drags of 2 px or less choose no axis.
@@ -114,6 +115,8 @@ public class TouchInputManager_Component : MonoBehaviour
                     TrailPoint.transform.position = CurFingerPoint;
 
                 break;
+                // A touch the system cancels ends the swipe as a release does.
+                case TouchPhase.Canceled:
                 case TouchPhase.Ended:
                     // Clean the id stop data (ie reset the stop position vars) 
                     Vector3 SwipeEnd = StopSwipePoint - StartSwipePoint;

@@ -31,6 +31,10 @@ public class TestStageTests : Play
         Assert.False(main.IsDizzy);
         Do("key LeftArrow", "wait 1");
         Assert.True(main.WinPanel.activeSelf);
+        // An ended round starts again only through Restart.
+        Vector3 won = main.transform.position;
+        Do("key Q", "wait 1");
+        Assert.Equal(won, main.transform.position);
         Do("click Restart");
         Assert.False(main.WinPanel.activeSelf);
         Assert.Equal(new Vector3(0.5f, 0.5f, 0), main.transform.position);
@@ -40,6 +44,10 @@ public class TestStageTests : Play
         Assert.Equal(3, main.CurLawn);
         Do("key Q", "key UpArrow", "wait 61");
         Assert.True(main.LosePanel.activeSelf);
+        // Lost while stunned: recovering afterwards leaves her still.
+        Vector3 lost = main.transform.position;
+        Do("tap 1 1", "tap 1 1", "tap 1 1", "key RightArrow", "wait 1");
+        Assert.Equal(lost, main.transform.position);
         Do("click Restart");
         Assert.False(main.LosePanel.activeSelf);
         Assert.Equal(main.MaxTime, main.CurTime);

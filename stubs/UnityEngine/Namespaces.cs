@@ -104,6 +104,7 @@ namespace UnityEngine.SceneManagement
     public struct Scene
     {
         public int buildIndex { get; internal set; }
+        public bool isLoaded { get; internal set; }
     }
 
     // A load takes effect at the start of the next frame.

@@ -67,6 +67,12 @@ namespace UnityEngine
             Engine.Objects.Add(this);
         }
 
+        // False while the scene is being unloaded.
+        public SceneManagement.Scene scene
+        {
+            get { return new SceneManagement.Scene { buildIndex = Engine.ActiveScene, isLoaded = !Engine.Unloading }; }
+        }
+
         public bool activeInHierarchy
         {
             get { return activeSelf && !destroyed && (transform.parent == null || transform.parent.gameObject.activeInHierarchy); }

@@ -19,7 +19,7 @@ namespace UnityEngine
 
     public enum TouchPhase
     {
-        Began, Moved, Ended
+        Began, Moved, Ended, Canceled
     }
 
     public struct Touch
