@@ -46,14 +46,12 @@ public class Branch_Object : MonoBehaviour
 
     public IEnumerator speedDown()
     {
-        // 0.68 is half of 1.36; the coroutine sets these literals directly, not the fields
-        // computed in Start.
-        lydia.MovingSpeed = 0.68f;
+        lydia.MovingSpeed = lydiaTempSpeed;
         Debug.Log("Slowed");
         yield return new WaitForSeconds(1.5f);
         // Restores a fixed 1.36 rather than the speed before the hit, so overlapping slowdowns end
         // at the first timer.
-        lydia.MovingSpeed = 1.36f;
+        lydia.MovingSpeed = lydiaMainSpeed;
         Debug.Log("SpedUp");
     }
 }

@@ -147,9 +147,8 @@ public class LevelManager : MonoBehaviour
     //Update the buttons based on what scene it is 
     void UpdateButton()
     {
-        // Build index 1 is the main menu and 2 is level selection, matching startingLevel and
-        // levelSelectionLevel set in Awake.
-        if (SceneManager.GetActiveScene().buildIndex == 1)
+        // startingLevel is the main menu and levelSelectionLevel is level selection.
+        if (SceneManager.GetActiveScene().buildIndex == startingLevel)
         {
             NewGameButton.SetActive(true);
             ExitGameButton.SetActive(true);
@@ -160,7 +159,7 @@ public class LevelManager : MonoBehaviour
             NextButton.SetActive(false);
             moneyText.SetActive(false);
         }
-        else if (SceneManager.GetActiveScene().buildIndex == 2)
+        else if (SceneManager.GetActiveScene().buildIndex == levelSelectionLevel)
         {
             HomeButton.SetActive(true);
             NextButton.SetActive(false);
@@ -200,8 +199,8 @@ public class LevelManager : MonoBehaviour
 
     public void SetRank(int curLevelNum, int Rank)
     {
-        // Playable levels start at build index 2, so levelRanking[0] belongs to scene 2. The best
-        // rank is kept, but the file is saved even when nothing changed.
+        // curLevelNum is the build index minus 1, so the first level, build index 3, fills
+        // levelRanking[0]. The best rank is kept, but the file is saved even when nothing changed.
         if(Rank > levelRanking[curLevelNum -2])
         {
             levelRanking[curLevelNum-2] = Rank;

@@ -507,8 +507,7 @@ public class MainCharacter_Controller : MonoBehaviour
         musicPlayer.Stop();
         sceneSFXController.playWinSound();
         if(reward!=null){
-            // The level index is the scene's build index minus 1, so build scene 0 is assumed not
-            // to be a level.
+            // SetRank takes the build index minus 1 and counts levels from build index 3.
             levelManager.SetRank(SceneManager.GetActiveScene().buildIndex-1, reward.Rank);
         }
 

@@ -29,9 +29,9 @@ public class UIController_SwipetoStart : MonoBehaviour
             distanceRatio = currentDistance / targetDistance;
             color.a = 1.0f - distanceRatio;
             sprite.color = color;
-            // The move uses world position but the check uses localPosition, so the bounds 0.5 and
-            // -0.7 are in the parent's space.
-            if (transform.localPosition.x >= 0.500f)
+            // The move uses world position but the check uses localPosition, so the bounds tEndX and
+            // tStartX are in the parent's space.
+            if (transform.localPosition.x >= tEndX)
             {
                 atStart = false;
                 color.a = 0;
@@ -45,7 +45,7 @@ public class UIController_SwipetoStart : MonoBehaviour
             // Returns at twice the outbound speed while invisible, and starts fully opaque again
             // on arrival.
             transform.position -= new Vector3(0.05f,0,0);
-            if (transform.localPosition.x <= -0.700f)
+            if (transform.localPosition.x <= tStartX)
             {
                 atStart = true;
                 color.a = 1.0f;
