@@ -195,16 +195,15 @@ public class ScrollingCamera : MonoBehaviour
             horizontalTurningNum = 2;
             // Rows needed to cover the height, e.g. 12 tiles plus 2 with cameraSize 5 gives 1.4,
             // rounded up to 2.
-            float _verticalTurningNum = (region.size.y + 2)/(cameraSize*2);
-            verticalTurningNum = Mathf.CeilToInt(_verticalTurningNum);
+            verticalTurningNum = Mathf.CeilToInt((region.size.y + 2)/(cameraSize*2));
 
             for(int j = 0; j < verticalTurningNum; j++)
             {
-                int isJEven = j % 2;
+                int isJOdd = j % 2;
                 Vector3 localPosA0;
                 Vector3 localPosA1;
                 localPosA0 = startRangingPoint 
-                            + isJEven*new Vector3(stopRangingPoint.x - startRangingPoint.x, 0, 0)
+                            + isJOdd*new Vector3(stopRangingPoint.x - startRangingPoint.x, 0, 0)
                             + j*new Vector3(0, -cameraSize*2, 0);
                 // Rows are clamped to the stop point so the last row never goes below the region.
                 if(localPosA0.y < stopRangingPoint.y)
@@ -212,7 +211,7 @@ public class ScrollingCamera : MonoBehaviour
                     localPosA0.y = stopRangingPoint.y;
                 }
                 localPosA1 = startRangingPoint 
-                            + (1 - isJEven)*new Vector3(stopRangingPoint.x - startRangingPoint.x, 0, 0)
+                            + (1 - isJOdd)*new Vector3(stopRangingPoint.x - startRangingPoint.x, 0, 0)
                             + j*new Vector3(0, -cameraSize*2, 0);
                 if(localPosA1.y < stopRangingPoint.y)
                 {

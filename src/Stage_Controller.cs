@@ -85,7 +85,7 @@ public class Stage_Controller : MonoBehaviour
         {
             // The 0.5 offset moves the spawn from the cell corner to its centre, assuming one-unit
             // cells; the same offset is used for every spawned prefab.
-            GameObject Tile = Instantiate(BorderPrefab, LawnTilemap.CellToWorld(TilePos)+new Vector3(0.5f, 0.5f, 0), Quaternion.identity, Borders);
+            Instantiate(BorderPrefab, LawnTilemap.CellToWorld(TilePos)+new Vector3(0.5f, 0.5f, 0), Quaternion.identity, Borders);
         }
     }
 
@@ -167,7 +167,7 @@ public class Stage_Controller : MonoBehaviour
         if (LawnTilemap.GetTile(TilePos) != null)
         {
             StageSize++;
-            GameObject Tile = Instantiate(LawnPrefab, LawnTilemap.CellToWorld(TilePos)+new Vector3(0.5f,0.5f,0), Quaternion.identity, Lawns);
+            Instantiate(LawnPrefab, LawnTilemap.CellToWorld(TilePos)+new Vector3(0.5f,0.5f,0), Quaternion.identity, Lawns);
         }
     } 
 

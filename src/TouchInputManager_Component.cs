@@ -151,7 +151,7 @@ public class TouchInputManager_Component : MonoBehaviour
             {
             Vector3 tapPos = Camera.main.ScreenToWorldPoint(Input.mousePosition);
                 tapPos.z = -1;
-                GameObject tapParticle = Instantiate(TapParticles, tapPos, Quaternion.identity);
+                Instantiate(TapParticles, tapPos, Quaternion.identity);
 
             }
         }
