@@ -5,7 +5,7 @@ using UnityEngine.Tilemaps;
 using UnityEngine.UI;
 using Xunit;
 
-// J2's keys in a level, J5, J7-J19: the levels (3 small, 4 with gnome, branch and switch, 5 wide).
+// The keys in a level, the stars a win saves, and the levels (3 small, 4 with gnome, branch and switch, 5 wide).
 public class LevelTests : Play
 {
     private static MainCharacter_Controller Main { get { return Find<MainCharacter_Controller>(); } }

@@ -2,7 +2,7 @@ using UnityEngine;
 using UnityEngine.Tilemaps;
 using Xunit;
 
-// J22: the test stage (scene 15), and Stage_Controller.RestartLevel.
+// The test stage (scene 15), and Stage_Controller.RestartLevel.
 public class TestStageTests : Play
 {
     private static int Lawn(Tilemap tiles, int x, int y)
