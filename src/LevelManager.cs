@@ -187,12 +187,12 @@ public class LevelManager : MonoBehaviour
     {
         // Each star is worth 5, so rankings of 3, 2 and 0 give $25. The total is recomputed from
         // the rankings every frame, never stored on its own.
-        int numStar = 0;
+        int money = 0;
         foreach (int Star in levelRanking)
         {
-            numStar += 5 * Star;
+            money += 5 * Star;
         }
-        moneyNum = numStar;
+        moneyNum = money;
 
         moneyText.GetComponent<Text>().text = "$: " + moneyNum.ToString();
     }
